@@ -29,6 +29,12 @@ public class DigManager : MonoBehaviour
         UpdateUpgradeIncomeButtonText();
     }
 
+    void Update()
+    {
+        UpdateUpgradeClickButtonText();
+        UpdateUpgradeIncomeButtonText();
+    }
+
     public void DigNewArea()
     {
         if (!_maxZoneReached)

@@ -124,14 +124,18 @@ public static class Example
     private static void Click(string name)
     {
         GameObject target = Find(name);
-        Button button = target?.GetComponent<Button>();
-        if (button != null && button.interactable)
+        if (target == null)
         {
-            button.onClick.Invoke();
+            return;
         }
-        else if (target != null && button == null)
+        Button button = target.GetComponent<Button>();
+        if (button == null)
         {
             target.SendMessage("OnMouseDown");
+        }
+        else if (button.interactable)
+        {
+            button.onClick.Invoke();
         }
     }
 

@@ -38,6 +38,7 @@ public class GameTests
     private static CrystalClicker Crystal() => Get<CrystalClicker>("Crystal");
     private static Vector3 At(string name) => GameObject.Find(name).transform.position;
     private static GameObject[] All(string name) => Engine.objects.Where(o => o.activeSelf && o.name == name).ToArray();
+    private static float[] CameraXs() => new[] { At("CameraController").x, At("CameraCtrl").x, At("CameraMover").x };
     private static float[] ZoneDepths() => Enumerable.Range(0, 4).Select(i => At("Zone" + i).z).ToArray();
 
     [Fact]
@@ -211,9 +212,9 @@ public class GameTests
     public void CamerasScrollAtTheEdgeAndRestAwayFromIt()
     {
         Play("mouse 0 300", "wait 0.25");
-        Assert.Equal(new[] { -1.25f, -2f, -2.5f }, new[] { At("CameraController").x, At("CameraCtrl").x, At("CameraMover").x });
+        Assert.Equal(new[] { -1.25f, -2f, -2.5f }, CameraXs());
         Play("mouse 400 300", "wait 1");
-        Assert.Equal(new[] { -1.25f, -2f, -2.5f }, new[] { At("CameraController").x, At("CameraCtrl").x, At("CameraMover").x });
+        Assert.Equal(new[] { -1.25f, -2f, -2.5f }, CameraXs());
     }
 
     [Fact]

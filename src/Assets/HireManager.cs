@@ -43,7 +43,7 @@ public class HireManager : MonoBehaviour
 
             Vector3 spawnPosition = spawnPoints[spawnIndex].position;
             spawnPosition.z = dwarfDepth;
-            GameObject newDwarf = Instantiate(dwarfPrefab, spawnPosition, spawnPoints[spawnIndex].rotation);
+            Instantiate(dwarfPrefab, spawnPosition, spawnPoints[spawnIndex].rotation);
             occupiedSpawnPoints.Add(spawnIndex); // Отмечаем точку спавна как занятую
             currentDwarfs++;
 
